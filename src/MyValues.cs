@@ -1,0 +1,4 @@
+public class MyValues {
+	
+	public static string domain = "http://203.0.113.10/";
+}
