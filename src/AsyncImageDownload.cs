@@ -21,7 +21,7 @@ public class AsyncImageDownload : MonoBehaviour {
 	
 	public void SetAsyncImage(string url, UITexture texture, int index, int count)
 	{
-		StartCoroutine(DownloadImage(url, texture));
+		SetAsyncImage(url, texture);
 	}
 	
 	IEnumerator DownloadImage(string url, UITexture texture)
