@@ -53,14 +53,14 @@ public class loadsinglemodel : MonoBehaviour {
 		
 		bundle = new WWW (path);
 		
-		if (bundle.error != null)
+		//put bundle Finish check in update function		
+		yield return bundle;
+		
+		if (bundle.error != null || bundle.assetBundle == null)
 		{
 			Debug.LogError(bundle.error);
 			yield break;
 		}
-		
-		//put bundle Finish check in update function		
-		yield return bundle;
 		
 		GameObject refSphere = bundle.assetBundle.mainAsset as GameObject;		
 		GameObject newmodel = Instantiate(refSphere) as GameObject;

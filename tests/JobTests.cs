@@ -13,9 +13,9 @@ using Xunit;
 
 public class JobTests {
 	static StringWriter log = new StringWriter();
+	static string data = Directory.CreateTempSubdirectory().FullName;
 
 	static JobTests () {
-		string data = Directory.CreateTempSubdirectory().FullName;
 		var products = Enumerable.Range(1, 45).Select(i => new { id = i + "", category = "1", name = "p" + i, number = "n" + i, picture = "p.jpg", Amodel = "", Imodel = "" });
 		File.WriteAllText(Path.Combine(data, "products.json"), JsonSerializer.Serialize(products));
 		Directory.CreateDirectory(Path.Combine(data, "data/attachment/2015-08"));
@@ -24,6 +24,7 @@ public class JobTests {
 		foreach (var script in new[] { "test_drag", "tuo", "cliclk_message" })
 			File.WriteAllText(Path.Combine(data, script), "Cube\n" + script);
 		File.WriteAllText(Path.Combine(data, "android_Cube111.assetbundle"), "Cube111\ntuo");
+		File.WriteAllText(Path.Combine(data, "empty"), "");
 		var server = CatalogServer.Create(new[] { "--urls", "http://127.0.0.1:0", "--data", data });
 		server.StartAsync().Wait();
 		HttpClient.DefaultProxy = new WebProxy(server.Urls.First());
@@ -168,6 +169,16 @@ public class JobTests {
 		Load(4);
 		Host.Play(0.5f);
 		Assert.Null(Model());
+		// A missing file, or data that is no bundle, is logged once the download is done and loads nothing.
+		Application.platform = RuntimePlatform.Android;
+		foreach (var file in new[] { "missing", "empty" }) {
+			mymenu.model = new ModelBeam { amodel = file };
+			Load(4);
+			Assert.True(Until(() => !Named("ProgressBar").activeSelf));
+		}
+		Assert.Contains("Error: 404", log.ToString());
+		Assert.DoesNotContain("Exception", log.ToString());
+		Assert.Null(Model());
 	}
 
 	[Fact]
@@ -175,6 +186,10 @@ public class JobTests {
 		Load(5);
 		Assert.True(Until(() => Model() != null));
 		Assert.Equal("Cube111(Clone)", Model().name);
+		File.Delete(Path.Combine(data, "android_Cube111.assetbundle"));
+		Load(5);
+		Assert.True(Until(() => log.ToString().Contains("Error: 404")));
+		Assert.DoesNotContain("Exception", log.ToString());
 	}
 
 	[Fact]

@@ -1,5 +1,6 @@
 // Stand-in for Unity's WWW, AssetBundle and textures (Unity can't be had). WWW downloads with HttpClient,
-// so the http_proxy setting applies. A bundle is text: its model's name, then the scripts the model carries.
+// so the http_proxy setting applies; error is null until done, as Unity's is. A bundle is text: its model's name,
+// then the scripts the model carries; other data gives no bundle (null).
 using System;
 using System.IO;
 using System.Linq;
@@ -13,7 +14,7 @@ public class WWW {
 	volatile bool done;
 	byte[] bytes = new byte[0];
 	AssetBundle bundle;
-	public string error;
+	string fault;
 	public float progress;
 
 	public WWW (string url) {
@@ -30,7 +31,7 @@ public class WWW {
 				throw new HttpRequestException("no internet");
 			var response = await client.GetAsync(url, HttpCompletionOption.ResponseHeadersRead);
 			if (!response.IsSuccessStatusCode)
-				error = (int)response.StatusCode + " " + response.ReasonPhrase;
+				fault = (int)response.StatusCode + " " + response.ReasonPhrase;
 			long length = response.Content.Headers.ContentLength ?? 0;
 			var stream = await response.Content.ReadAsStreamAsync();
 			var data = new MemoryStream();
@@ -43,16 +44,25 @@ public class WWW {
 			}
 			bytes = data.ToArray();
 		} catch (Exception e) {
-			error = e.Message;
+			fault = e.Message;
 		}
 		progress = 1;
 		done = true;
 	}
 
 	public bool isDone { get { return done; } }
+	public string error { get { return done ? fault : null; } }
 	public string text { get { return Encoding.UTF8.GetString(bytes); } }
 	public Texture2D texture { get { return new Texture2D { data = bytes }; } }
-	public AssetBundle assetBundle { get { return bundle ?? (bundle = new AssetBundle(text)); } }
+	public AssetBundle assetBundle {
+		get {
+			try {
+				return bundle ?? (bundle = new AssetBundle(text));
+			} catch (Exception) {
+				return null;
+			}
+		}
+	}
 }
 
 public class Texture { }
