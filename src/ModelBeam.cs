@@ -6,13 +6,13 @@ public class ModelBeam {
 	public int category;
 	public string name;
 	public string number;
-	public string pirture;
+	public string picture;
 	public string amodel;
 	public string imodel;
 	
 	public string GetFullPictureUrl(string domain)
 	{
-		return domain + pirture;
+		return domain + picture;
 	}
 	
 	public string GetFullModelUrl(string domain)
@@ -26,6 +26,6 @@ public class ModelBeam {
 	
 	public override string ToString()
 	{
-		return "id:" + id + " category:" + category + " name:" + name + " number:" + number + " picture:" + pirture + " amodel:" + amodel + " imodel:" + imodel;
+		return "id:" + id + " category:" + category + " name:" + name + " number:" + number + " picture:" + picture + " amodel:" + amodel + " imodel:" + imodel;
 	}
 }

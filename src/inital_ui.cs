@@ -107,7 +107,7 @@ public class inital_ui : MonoBehaviour
 				mb.category = int.Parse((string)jd[i]["category"]);
 				mb.name = (string)jd[i]["name"];
 				mb.number = (string)jd[i]["number"];
-				mb.pirture = (string)jd[i]["picture"];
+				mb.picture = (string)jd[i]["picture"];
 				mb.amodel = (string)jd[i]["Amodel"];
 				mb.imodel = (string)jd[i]["Imodel"];
 				models.Add(mb);				

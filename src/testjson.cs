@@ -46,7 +46,7 @@ public class testjson : MonoBehaviour {
 			modelbeam.category = int.Parse((string)jd["category"]);
 			modelbeam.name = (string)jd["name"];
 			modelbeam.number = (string)jd["number"];
-			modelbeam.pirture = (string)jd["picture"];
+			modelbeam.picture = (string)jd["picture"];
 			modelbeam.amodel = (string)jd["Amodel"];
 			modelbeam.imodel = (string)jd["Imodel"];
 			
@@ -76,7 +76,7 @@ public class testjson : MonoBehaviour {
 				mb.category = int.Parse((string)jd[i]["category"]);
 				mb.name = (string)jd[i]["name"];
 				mb.number = (string)jd[i]["number"];
-				mb.pirture = (string)jd[i]["picture"];
+				mb.picture = (string)jd[i]["picture"];
 				mb.amodel = (string)jd[i]["Amodel"];
 				mb.imodel = (string)jd[i]["Imodel"];
 				Debug.Log(mb.ToString());
