@@ -15,7 +15,7 @@ public class inital_ui : MonoBehaviour
 	List<ModelBeam> models;
 	bool isUpdating;
 	
-	string categroy_path = "http://api.catalog.example/api/product.php?category_id=";
+	string category_path = "http://api.catalog.example/api/product.php?category_id=";
 	
 	
 	private int item_size = 20;
@@ -71,12 +71,12 @@ public class inital_ui : MonoBehaviour
 			text_no_internet.SetActive(false);
 		}
 		if(mymenu.category_id!=0 ){
-			categroy_path+=mymenu.category_id.ToString();	
-			Debug.Log("category_path:"+categroy_path);
+			category_path+=mymenu.category_id.ToString();	
+			Debug.Log("category_path:"+category_path);
 			StartCoroutine("parseJsonArray");
 		}else{
-			Debug.Log("category_path error:"+categroy_path);
-			categroy_path = "http://203.0.113.10/api/product.php?category_id=1";
+			Debug.Log("category_path error:"+category_path);
+			category_path = "http://203.0.113.10/api/product.php?category_id=1";
 			StartCoroutine("parseJsonArray");
 		}
 		
@@ -94,7 +94,7 @@ public class inital_ui : MonoBehaviour
 		models = new List<ModelBeam>();
 		
 		
-		w = new WWW(categroy_path);
+		w = new WWW(category_path);
 		yield return w;
 		if (w.error == null && w.progress >= 1.0f) {			
 			JsonData jd = JsonMapper.ToObject(w.text);
@@ -182,7 +182,7 @@ public class inital_ui : MonoBehaviour
 				AsyncImageDownload.Instance.SetAsyncImage(models[current_page*item_size+i].GetFullPictureUrl(MyValues.domain), goList[i].GetComponent<UITexture>(),i,item_size);
 			}
 			
-			StartCoroutine(delayUpadating());
+			StartCoroutine(delayUpdating());
 		} else if(current_page == item_num ){
 			List<GameObject> goList = new List<GameObject>();
 			int n = models.Count % item_size;
@@ -201,14 +201,14 @@ public class inital_ui : MonoBehaviour
 				AsyncImageDownload.Instance.SetAsyncImage(models[current_page*item_size+i].GetFullPictureUrl(MyValues.domain), goList[i].GetComponent<UITexture>(),i,n);
 			}
 			
-			StartCoroutine(delayUpadating());
+			StartCoroutine(delayUpdating());
 		}
 	}
 	
 	
 	
 	
-	IEnumerator delayUpadating()
+	IEnumerator delayUpdating()
 	{
 		
 		yield return new WaitForSeconds(1f);
