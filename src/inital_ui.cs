@@ -128,7 +128,7 @@ public class inital_ui : MonoBehaviour
 				GameObject go = (GameObject) Instantiate(prefab);
 				
 				go.transform.parent = GG.transform;
-				go.transform.localScale = UnityEngine.Vector3.one;
+				go.transform.localScale = Vector3.one;
 				go.GetComponent<UITexture>().depth = 5;
 				go.GetComponent<showMessage>().m = models[i];	
 				goList.Add(go);
@@ -144,7 +144,7 @@ public class inital_ui : MonoBehaviour
 				GameObject go = (GameObject) Instantiate(prefab);
 				
 				go.transform.parent = GG.transform;
-				go.transform.localScale = UnityEngine.Vector3.one;
+				go.transform.localScale = Vector3.one;
 				go.GetComponent<UITexture>().depth = 5;
 				go.GetComponent<showMessage>().m = models[i];	
 				goList.Add(go);
@@ -171,7 +171,7 @@ public class inital_ui : MonoBehaviour
 				GameObject go = (GameObject) Instantiate(prefab);
 				
 				go.transform.parent = GG.transform;
-				go.transform.localScale = UnityEngine.Vector3.one;
+				go.transform.localScale = Vector3.one;
 				go.GetComponent<UITexture>().depth = 5;
 				go.GetComponent<showMessage>().m = models[current_page*item_size+i];	
 				goList.Add(go);
@@ -190,7 +190,7 @@ public class inital_ui : MonoBehaviour
 				GameObject go = (GameObject) Instantiate(prefab);
 				
 				go.transform.parent = GG.transform;
-				go.transform.localScale = UnityEngine.Vector3.one;
+				go.transform.localScale = Vector3.one;
 				go.GetComponent<UITexture>().depth = 5;
 				go.GetComponent<showMessage>().m = models[current_page*item_size+i];	
 				goList.Add(go);

@@ -83,7 +83,7 @@ public class loadModels : MonoBehaviour {
 		
 		newmodel.AddComponent<TapTutorial>();
 		
-		var preg = newmodel.AddComponent<PinchRecognizer>();
+		newmodel.AddComponent<PinchRecognizer>();
 		
 		
 		bundle.assetBundle.Unload(false);

@@ -82,7 +82,7 @@ public class loadsinglemodel : MonoBehaviour {
 		
 		newmodel.AddComponent<TapTutorial>();
 		
-		var preg = newmodel.AddComponent<PinchRecognizer>();
+		newmodel.AddComponent<PinchRecognizer>();
 		
 		
 		bundle.assetBundle.Unload(false);

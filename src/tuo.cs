@@ -15,7 +15,7 @@ public class tuo : MonoBehaviour {
 	
 	void OnMouseDrag()
 	{
-		Plane objPlane = new Plane(Vector3.up, this.transform.position + new Vector3(0, 0, 0));
+		Plane objPlane = new Plane(Vector3.up, this.transform.position);
 		
 		Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 		
